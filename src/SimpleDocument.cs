@@ -474,11 +474,11 @@ namespace SpeechMagic.InterActive.Editor.Internal.Simple
             string docText = GetText();
             int pos = -1;
 
-            // UP finds the first match lying wholly within the text up to the selection end, not
-            // the nearest one before it; in "ab ab" with the caret at 5 it selects position 0. The
-            // string overload of IndexOf compares using the current culture.
+            // UP finds the nearest match lying wholly before the selection start, so a repeated
+            // search steps backward. The string overload of LastIndexOf compares using the current
+            // culture.
             if (direction == Direction.UP)
-                pos = docText.IndexOf(text, 0, Math.Min(docText.Length, sel.End));
+                pos = docText.Substring(0, Math.Min(docText.Length, sel.Start)).LastIndexOf(text);
             else
             {
                 // DOWN searches from the selection end onward, and it is skipped when the
@@ -547,7 +547,7 @@ namespace SpeechMagic.InterActive.Editor.Internal.Simple
 
         protected override string GetRawText(int startPos, int endPos)
         {
-            return GetText().Substring(startPos, endPos);
+            return GetText().Substring(startPos, endPos - startPos);
         }
         #endregion
     }

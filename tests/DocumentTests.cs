@@ -111,9 +111,9 @@ namespace SimpleDocumentTests
             Assert.Equal((3, 5), Selection(area));
         }
 
-        // UP takes the first match that lies wholly before the selection end; none: the selection stays.
+        // UP takes the nearest match that lies wholly before the selection start; none: the selection stays.
         [Fact]
-        public void FindTextUpTakesTheFirstMatchBeforeTheSelectionEnd()
+        public void FindTextUpStepsBackThroughEarlierMatches()
         {
             SimpleDictationArea area;
             SimpleDocument doc = Host.NewDocument("ab ab ab", out area);
@@ -122,6 +122,8 @@ namespace SimpleDocumentTests
             Assert.Equal((1, 1), Selection(area));
 
             area.SelectFromTo(7, 7);
+            Assert.True(doc.FindText("ab", Direction.UP));
+            Assert.Equal((3, 5), Selection(area));
             Assert.True(doc.FindText("ab", Direction.UP));
             Assert.Equal((0, 2), Selection(area));
         }
