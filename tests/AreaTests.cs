@@ -31,7 +31,7 @@ namespace SimpleDocumentTests
 
     public class AreaTests
     {
-        // Job 3: the dictation area reads and writes the text and selection of the whole control.
+        // The dictation area reads and writes the text and selection of the whole control.
         [Fact]
         public void DictationAreaReadsAndWritesTheControl()
         {
@@ -52,7 +52,7 @@ namespace SimpleDocumentTests
             Assert.Equal(AreaType.Dictation, area.Type);
         }
 
-        // Job 4: the area spans the control; the cursor moves to its ends, Delete(true) empties it.
+        // The area spans the control; the cursor moves to its ends, Delete(true) empties it.
         [Fact]
         public void AreaSpansTheControl()
         {

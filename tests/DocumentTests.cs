@@ -16,7 +16,7 @@ namespace SimpleDocumentTests
             return (area.SelectionStart, area.SelectionEnd);
         }
 
-        // Job 1: an IntPtr or an int handle attaches; any other type is refused with one
+        // An IntPtr or an int handle attaches; any other type is refused with one
         // FatalError trace and leaves the handle as it was.
         [Fact]
         public void InitializeTakesAHandleOnly()
@@ -37,7 +37,7 @@ namespace SimpleDocumentTests
             Assert.Equal("shared", Host.Text((IDictationArea)byInt.GetFactory().NewArea(1, AreaType.Dictation, byInt, null)));
         }
 
-        // Job 6: a caret is no selection; UP collapses to the start, DOWN to the end.
+        // A caret is no selection; UP collapses to the start, DOWN to the end.
         [Fact]
         public void ClearSelectionCollapsesToTheChosenEnd()
         {
@@ -54,7 +54,7 @@ namespace SimpleDocumentTests
             Assert.Equal((8, 8), Selection(area));
         }
 
-        // Job 7: the document keeps one stored selection.
+        // The document keeps one stored selection.
         [Fact]
         public void RestoreSelectionPutsTheStoredPairBack()
         {
@@ -73,7 +73,7 @@ namespace SimpleDocumentTests
             Assert.False(doc.HasSelectionChanged());
         }
 
-        // Job 8: each selection object keeps its own pair.
+        // Each selection object keeps its own pair.
         [Fact]
         public void EachSelectionObjectKeepsItsOwnPair()
         {
@@ -98,7 +98,7 @@ namespace SimpleDocumentTests
             Assert.Throws<IaException>(() => new InternalSimpleSelection().HasSelectionChanged());
         }
 
-        // Job 9: DOWN searches from the selection end and selects the match, so a repeat finds
+        // DOWN searches from the selection end and selects the match, so a repeat finds
         // the next.
         [Fact]
         public void FindTextDownFindsEachMatchInTurn()
@@ -128,7 +128,7 @@ namespace SimpleDocumentTests
             Assert.Equal((0, 2), Selection(area));
         }
 
-        // Job 10: the text around the selection, the cursor at the join, the selection kept.
+        // The text around the selection, the cursor at the join, the selection kept.
         [Fact]
         public void CursorSurroundingsLeaveOutTheSelectionAndKeepIt()
         {
@@ -143,7 +143,7 @@ namespace SimpleDocumentTests
             Assert.Equal((2, 4), Selection(area));
         }
 
-        // Job 11: leftData lists the document's areas with their text; rightData stays null.
+        // leftData lists the document's areas with their text; rightData stays null.
         [Fact]
         public void SurroundingsListTheAreasWithTheirText()
         {

@@ -8,7 +8,7 @@ namespace SimpleDocumentTests
 {
     public class FactoryTests
     {
-        // Job 2: one factory per document, making areas, collections and guards bound to it.
+        // One factory per document, making areas, collections and guards bound to it.
         [Fact]
         public void FactoryMakesObjectsBoundToTheDocument()
         {
@@ -37,7 +37,7 @@ namespace SimpleDocumentTests
 
     public class AreaCollectionTests
     {
-        // Job 5: the document's own collection holds what the host adds, and GetCurrentArea
+        // The document's own collection holds what the host adds, and GetCurrentArea
         // returns the last area.
         [Fact]
         public void CurrentAreaIsTheAreaTheHostAdded()

@@ -40,8 +40,8 @@ namespace SimpleDocumentTests
 
     public class TraceTests
     {
-        // Job 12: MethodTrace and the scoped SimpleDocumentLog write their lines through
-        // SmIaTrace.Write; SimpleDocumentLog.Trace is checked with job 1.
+        // MethodTrace and the scoped SimpleDocumentLog write their lines through
+        // SmIaTrace.Write; SimpleDocumentLog.Trace is checked with Initialize.
         [Fact]
         public void EachTraceWritesComponentLocationLevelAndText()
         {
