@@ -60,7 +60,7 @@ namespace SpeechMagic.InterActive.Editor.Internal.Simple
             TextDocumentLog.MethodTrace("SimpleAreaCollection", "GetEnumerator", new object[] { });
             // Iteration walks areaList in its stored order, whatever filter options the collection
             // carries.
-            return (IEnumerator)this.areaList.GetEnumerator();
+            return this.areaList.GetEnumerator();
         }
 
         /// <summary>

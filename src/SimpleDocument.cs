@@ -9,7 +9,7 @@
  * and areas come from SimpleFactory.
  */
 using System;
-using System.Text;	// for StrinBuilder
+using System.Text;	// for StringBuilder
 using System.Runtime.InteropServices; // for SendMessage
 using SpeechMagic.InterActive.Internal;
 using SpeechMagic.InterActive.Editor.TextInterface;
@@ -515,8 +515,7 @@ namespace SpeechMagic.InterActive.Editor.Internal.Simple
             // Only leftData is filled, covering the whole text from 0 to its length; rightData
             // stays null, and the positions and word limits are not used.
             leftData = rightData = null;
-            string text = GetText();
-            leftData = BuildSurroundingAreaStruct(0, text.Length);
+            leftData = BuildSurroundingAreaStruct(0, GetText().Length);
         }
 
         /// <summary>
